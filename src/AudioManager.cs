@@ -61,7 +61,7 @@ public class AudioManager : MonoBehaviour
             start = false;
             // The main location sets a default track. The sublocation switch below overrides it
             // for the listed cases. If neither matches, the last track chosen plays again.
-            if (GameManager.instance._save._location == GameManager.Location.Mushroom)
+            if (GameManager.instance._save._location == GameManager.Location.MushroomVillage)
             {
                 _currentSound = 0;
             }

@@ -163,7 +163,7 @@ public class CarrotFarm : MonoBehaviour
             carrotColl.enabled = true;
             // Item 32 is added only while the player is away from the carrot farm and does not
             // already hold it.
-            if (GameManager.instance._save._location != CellarLocation.CARROT_FARM && !GameManager.instance.HasInventoryItem(32)) GameManager.instance.AddInventoryItem(32);
+            if (GameManager.instance._save._location != GameManager.Location.MushroomVillage && !GameManager.instance.HasInventoryItem(32)) GameManager.instance.AddInventoryItem(32);
 
         }
 

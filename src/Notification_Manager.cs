@@ -36,7 +36,7 @@ public class Notification_Manager : MonoBehaviour
         {
             // The "not collected" reminder fires five minutes after this call.
             TimeSpan timeToNotify = new TimeSpan(0, 5, 0);
-            if(GameManager.instance._save._location == SaveData.Location.farm)
+            if(GameManager.instance._save._location == GameManager.Location.MushroomVillage)
             {
                 LocalNotification.SendNotification(666, timeToNotify, carrotNotCollected, notifColor, icon: "farm_notif");
             }
@@ -56,11 +56,11 @@ public class Notification_Manager : MonoBehaviour
             DateTime endTime = GameManager.instance._save._CarrotStartTime.AddHours(2);
             // If the harvest time has already passed, this span is negative.
             TimeSpan timeToNotify = endTime.Subtract(GameManager.instance.CurrentTime);
-            // These fire 6 and 12 hours after the harvest time, despite the names. With a start of
-            // 10:00, they fire at 12:00, 18:00 and 00:00.
-            TimeSpan twelveHourLater = timeToNotify.Add(new TimeSpan(6, 0, 0));
-            TimeSpan eighteenHourLater = timeToNotify.Add(new TimeSpan(12, 0, 0));
-            if(GameManager.instance._save._location == SaveData.Location.farm)
+            // These fire 12 and 18 hours after the harvest time. With a start of 10:00, they fire
+            // at 12:00, 00:00 and 06:00.
+            TimeSpan twelveHourLater = timeToNotify.Add(new TimeSpan(12, 0, 0));
+            TimeSpan eighteenHourLater = timeToNotify.Add(new TimeSpan(18, 0, 0));
+            if(GameManager.instance._save._location == GameManager.Location.MushroomVillage)
             {
                 LocalNotification.SendNotification(69, timeToNotify, carrotNotifications[UnityEngine.Random.Range(0, carrotNotifications.Length)], notifColor, icon: "farm_notif");
                 LocalNotification.SendNotification(70, twelveHourLater, carrotLate, notifColor, icon: "farm_notif");
@@ -100,10 +100,11 @@ public class Notification_Manager : MonoBehaviour
         LocalNotification.CancelNotification(666);
     }
     /// <summary>
-    /// Only the harvest reminders are restored; the daily one is not rescheduled here.
+    /// Restores the harvest reminders and the daily one.
     /// </summary>
     public void EnableAll()
     {
         FarmCountdown();
+        DailyNotif();
     }
 }

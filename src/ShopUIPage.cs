@@ -32,14 +32,16 @@ public class ShopUIPage : UIPage
         }
 
         /// <summary>
-        /// itemNumber and loaded are left untouched, so a slot emptied after holding an item keeps
-        /// its old number and stays subject to Check in FixedUpdate.
+        /// The slot holds nothing afterwards, so it is neither checked in FixedUpdate nor saved
+        /// with an old number.
         /// </summary>
         public void Empty()
         {
             itemButton.image.color = Color.clear;
             itemButton.interactable = false;
             priceTag.text = "0";
+            itemNumber = 0;
+            loaded = false;
         }
 
         /// <summary>
