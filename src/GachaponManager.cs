@@ -127,8 +127,8 @@ public class GachaponManager : UIPage
         GachaPrefab gachaBackup = gachaOrdered[item];
         GachaPrefab gachaBackup2 = gachaOrdered[order];
         GachaPrefab gachaBackup3 = gachaOrdered[order];
-        gachaOrdered[order] = gachaBackup;
         gachaOrdered[item] = null;
+        gachaOrdered[order] = gachaBackup;
 
         for (int i = order; i < item; i++)
         {
