@@ -111,6 +111,7 @@ public class EconomyTests : GameTest
     public void GachaRollOpensAVillageToyAndSpawnsIt()
     {
         Veteran();
+        The<GachaMachine>().createdBalls.ForEach(b => b.name = "GachaBall");
         Seed(() => Random.Range(0, 10) > 0 && Random.Range(0, 3) == 2);
         Run("press GachaMachine Roll", W, W, W, "wait 130", W);
         Assert.Equal((400, "Frog Toy", 2), (Save.carrots, Gp.roll.gTitle.text, Save.gachaCollected.Single()));
