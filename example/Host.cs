@@ -116,10 +116,10 @@ public static class Host
         var go = all.Where(g => g.name == objName).Skip(n).FirstOrDefault()
             ?? all.Where(g => g.GetComponents<Component>().Any(c => c.GetType().Name == objName)).Skip(n).FirstOrDefault();
         if (go == null) { Console.WriteLine("no object " + objName); return; }
-        if (method == "onClick" && go.GetComponent<Button>() != null)
+        if (method == "onClick" && go.GetComponent<Button>() is Button button)
         {
-            go.GetComponent<Button>().onClick.Invoke();
-            Console.WriteLine($"pressed {go.name} (onClick)");
+            if (button.interactable) button.onClick.Invoke();
+            Console.WriteLine($"pressed {go.name} (onClick)" + (button.interactable ? "" : ": not interactable, nothing happens"));
             return;
         }
         foreach (var c in go.GetComponents<MonoBehaviour>())

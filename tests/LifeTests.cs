@@ -267,7 +267,7 @@ public class LifeTests : GameTest
     [Fact]
     public void CarrotMailInTheCity()
     {
-        Boot();
+        Veteran();
         Save._CarrotStartTime = Ago(3);
         Gm.farm.UpdateCarrot();
         Assert.False(Gm.HasInventoryItem(32));
