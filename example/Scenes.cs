@@ -251,7 +251,7 @@ public static class Scenes
         // Kyudo arrows and their target; the card game.
         for (int i = 0; i < 2; i++)
         {
-            var arrow = Add<Arrow>(Box(Spr("Arrow" + i, kyudo.transform, 47, -1 - i * 1.5f).gameObject, 0.3f, 0.3f).gameObject);
+            var arrow = Add<Arrow>(Box(Spr("Arrow" + i, kyudo.transform, 47, 0.5f - i * 4).gameObject, 0.3f, 0.3f).gameObject);
             arrow.rgbd = Add<Rigidbody2D>(arrow.gameObject);
         }
         Box(Spr("Target", kyudo.transform, 53, -2).gameObject, 1, 8);
