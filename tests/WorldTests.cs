@@ -98,7 +98,7 @@ public class WorldTests : GameTest
         Assert.Contains("one shot Cutscene10", Output);
         Tap(0, -3.5f);
         Assert.False(m.scene.GetBool("Continue"));
-        m.scene.Play("Scene2Loop");
+        m.scene.state = "Scene2Loop";
         Run("press Manager Skip");
         Assert.False(m.Skipbutton.activeSelf);
         Assert.Equal("Scene2Loop", m.scene.state);

@@ -139,7 +139,7 @@ namespace UnityEngine
         public void Emit(int count) => Console.WriteLine($"[Particles] {name} emits {count}");
     }
 
-    // Keeps its parameters; the current state is the one last set by Play or CrossFade, else defaultState.
+    // Keeps its parameters; the current state is the one last set by CrossFade, else defaultState.
     public sealed class Animator : Behaviour
     {
         public string defaultState, state, lastTrigger;
@@ -147,10 +147,8 @@ namespace UnityEngine
         public List<string> triggers = new List<string>();
 
         public void SetTrigger(string name) { lastTrigger = name; if (!triggers.Contains(name)) triggers.Add(name); }
-        public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void Play(string stateName) => state = stateName;
         public void CrossFade(string stateName, float normalizedTransitionDuration) => state = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state ?? defaultState };
     }
