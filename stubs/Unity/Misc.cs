@@ -44,7 +44,7 @@ namespace UnityEngine
     public static class JsonUtility
     {
         public static string ToJson(object obj, bool prettyPrint = false) =>
-            JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions { IncludeFields = true, WriteIndented = prettyPrint });
+            JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions { IncludeFields = true, WriteIndented = prettyPrint, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
     }
 
     [AttributeUsage(AttributeTargets.Field)]
