@@ -8,7 +8,6 @@ using Loc = GameManager.Location;
 
 public class EconomyTests : GameTest
 {
-    static UIController Ui => UIController.instance;
     static GachaponManager Gp => Ui.gachaManager;
     static System.Collections.Generic.Dictionary<int, LocalNotification.Entry> N => LocalNotification.Scheduled;
     static ShopUIPage Yori => The<ShopUIPage>("Yori's Shop");
@@ -18,8 +17,6 @@ public class EconomyTests : GameTest
     {
         for (int s = 0; ; s++) { Random.InitState(s); if (ok()) { Random.InitState(s); return; } }
     }
-
-    static GameManager.InventoryItem Own(int item, int n = 1) => new GameManager.InventoryItem(Gm._items[item]) { quantity = n };
 
     string Track() => Output.Split('\n').Last(l => l.Contains("[Audio] AudioManager plays"));
 
@@ -44,7 +41,7 @@ public class EconomyTests : GameTest
         var rolled = DateTime.Today.AddHours(6.5).AddMinutes(1);
         Veteran(s =>
         {
-            s.inventoryItems = new() { Own(3) };
+            s.inventoryItems = new() { Item(3) };
             s.shopSaveStates[0] = new ShopUIPage.ShopSave { shopName = "Yori's Shop", shopItems = new[] { 2, 3, 4 }, lastRolled = rolled };
         });
         Run(Open, "wait 2");
@@ -64,7 +61,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void RerollStocksUnownedLocalItemsAndEmptiesTheRest()
     {
-        Veteran(s => s.inventoryItems = new[] { 1, 2, 3, 4, 5, 15 }.Select(i => Own(i)).ToList());
+        Veteran(s => s.inventoryItems = new[] { 1, 2, 3, 4, 5, 15 }.Select(i => Item(i)).ToList());
         Run(Open, "press \"Yori's Shop\" Close");
         At(14.1);
         Run(Open, "wait 3", "press Stall2 onClick");
@@ -94,7 +91,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void SellPaysHalfPriceRoundedDownTimesQuantityNotForStallItems()
     {
-        Veteran(s => s.inventoryItems = new() { Own(1), Own(17, 3) });
+        Veteran(s => s.inventoryItems = new() { Item(1), Item(17, 3) });
         Gm._items[17].price = 31;
         var pop = Ui.itemPopup;
         Run("press ShopPopup OpenSell 0");
@@ -249,7 +246,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void AKnownFishStacksUnannouncedAndAnEmptyRarePoolThrows()
     {
-        Veteran(s => { s.fishVirginity = new() { 0 }; s.inventoryItems = new() { Own(16) }; });
+        Veteran(s => { s.fishVirginity = new() { 0 }; s.inventoryItems = new() { Item(16) }; });
         Travel("SetActivity 3");
         var fs = The<FishingScript>();
         fs.garbagePercentage = -1;

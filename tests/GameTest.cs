@@ -38,6 +38,11 @@ public abstract class GameTest : IDisposable
 
     protected static GameManager.Save Save => GameManager.instance._save;
 
+    protected static UIController Ui => UIController.instance;
+
+    // An inventory entry of item n, q of them.
+    protected static GameManager.InventoryItem Item(int n, int q = 1) => new GameManager.InventoryItem(Gm._items[n]) { quantity = q };
+
     // The clock (UnbiasedTime) stands at that hour today.
     protected static void At(double hour) => UnbiasedTime.Offset = DateTime.Today.AddHours(hour) - DateTime.Now;
 

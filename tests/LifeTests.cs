@@ -10,11 +10,7 @@ using L = GameManager.Location;
 
 public class LifeTests : GameTest
 {
-    static UIController Ui => UIController.instance;
-
     static int Flying => Gm._carrotpos.transform.childCount;
-
-    static GameManager.InventoryItem Item(int n, int q = 1) => new(Gm._items[n]) { quantity = q };
 
     static DateTime Ago(double hours) => Gm.CurrentTime.AddHours(-hours);
 
