@@ -107,7 +107,8 @@ public static class Host
 
     // What a button's onClick does: a public method of a component on the named object (active
     // objects first, then inactive ones, prefabs last; else an object holding a component of that
-    // type name); NAME#N takes the N-th of several (0 the first). "onClick" runs the object's Button.
+    // type name); NAME#N takes the N-th of several (0 the first). "onClick" runs the object's Button
+    // when a tap could reach it: active, enabled, interactable, under no CanvasGroup that blocks it.
     static void Press(string objName, string method, string arg)
     {
         var all = Resources.FindObjectsOfTypeAll<GameObject>().OrderBy(g => g.activeInHierarchy ? 0 : Root(g.transform).name == "Prefabs" ? 2 : 1).ToList();
@@ -118,8 +119,10 @@ public static class Host
         if (go == null) { Console.WriteLine("no object " + objName); return; }
         if (method == "onClick" && go.GetComponent<Button>() is Button button)
         {
-            if (button.interactable) button.onClick.Invoke();
-            Console.WriteLine($"pressed {go.name} (onClick)" + (button.interactable ? "" : ": not interactable, nothing happens"));
+            string why = !go.activeInHierarchy ? "not active" : !button.enabled ? "disabled" : !button.interactable ? "not interactable"
+                : Blocked(go.transform) ? "under a CanvasGroup that takes no input" : null;
+            if (why == null) button.onClick.Invoke();
+            Console.WriteLine($"pressed {go.name} (onClick)" + (why == null ? "" : $": {why}, nothing happens"));
             return;
         }
         foreach (var c in go.GetComponents<MonoBehaviour>())
@@ -146,6 +149,9 @@ public static class Host
     }
 
     static Transform Root(Transform t) => t.parent == null ? t : Root(t.parent);
+
+    // A CanvasGroup above it that is not interactable or blocks no raycasts: no tap reaches it.
+    static bool Blocked(Transform t) => t != null && (t.GetComponent<CanvasGroup>() is CanvasGroup g && !(g.interactable && g.blocksRaycasts) || Blocked(t.parent));
 
     static bool TryParse(string s, Type t, out object v)
     {

@@ -96,7 +96,10 @@ public static class Scenes
         var go = Make("Manager");
         var m = Add<Manager>(go);
         m.scene = Add<Animator>(go);
-        m.scene.defaultState = "Scene1Animation";
+        // The letter loop waits for the Letter tap (Continue), the opened letter for the Continue tap.
+        m.scene.State("Scene1Animation", 3, "Scene2Animation").State("Scene2Animation", 2, "Scene2Loop").State("Scene2Loop", 1).State("Scene2Continue", 1)
+            .State("Scene3Animation", 2, "Scene4").State("Scene4", 2, "Scene5").State("Scene5", 2, null, (2f, "LoadNextScene"))
+            .Transition("Scene2Loop", "Scene2Continue", "Continue").Transition("Scene2Continue", "Scene3Animation", "Continue", false, atEnd: true);
         Add<CutSceneAudioManager>(go).clip = Enumerable.Range(0, 11).Select(i => Clip("Cutscene" + i)).ToArray();
         m.dayObject = Make("DayScenery");
         m.nightObject = Make("NightScenery");
@@ -128,7 +131,7 @@ public static class Scenes
 
         // Items: name|price|stall location (V village, C city, T train station, - none), u = usable.
         gm._items = ("Nothing|0|-,Straw Hat|120|V,Flower Pot|80|V,Paper Lantern|150|V,Wool Scarf|200|V,Teapot|90|V,Bookshelf|300|V,Kite|60|V," +
-            "Umbrella|150|C,Headphones|400|C,City Map|50|C,Sneakers|250|C,Bento|40|Tu,Postcard|30|T,Snow Globe|120|T,Novel|100|Vu," +
+            "Umbrella|150|C,Headphones|400|C,City Map|50|C,Sneakers|250|C,Bento|40|Tu,Train Ticket|30|Tu,Snow Globe|120|T,Novel|100|Vu," +
             "Sardine|20|-,Carp|30|-,Koi|80|-,Catfish|60|-,Golden Trout|300|-,Lake Dragon|1000|-,Old Boot|2|-,Tin Can|2|-," +
             "Shell|10|-,Pine Cone|10|-,Acorn|10|-,Feather|10|-,Pebble|10|-,Leaf|10|-,Marble|10|-,Button|10|-,Carrot Mail|0|-").Split(',')
             .Select(s => s.Split('|')).Select(f => new GameManager.Item
@@ -170,14 +173,14 @@ public static class Scenes
         var townNight = Act(23, "Town at night", V("TownHub"), -20, 60, 19, 7);
         var moriHouse = Act(32, "Mori's house", V("Garden"), 12, 120);
         var visit = Act(37, "Mori's visit", V("Home"), 0, 30);
-        Act(97, "Train station", V("TrainStation"), -50, 30);
-        Act(98, "Train to the City", V("TrainOut"), -80, 60);
+        var station = Act(97, "Train station", V("TrainStation"), -50, 30);
+        Act(98, "Train to the City", V("TrainOut"), -80, 60, item: 13);
         Act(99, "Arrived in the City", C("TrainStation"), -200, 30);
         var cubicles = Act(100, "Cubicle hotel at night", C("CubicleHotel"), -180, 120, 20, 8, max: 1000);
         Act(101, "Cubicle hotel", C("CubicleHotel"), -180, 60, 8, 20, max: 1000);
         Act(106, "Grand hotel at night", C("GrandHotel"), -240, 120, 20, 8, min: 1000);
         Act(108, "Grand hotel", C("GrandHotel"), -240, 60, 8, 20, min: 1000);
-        Act(123, "City hub", C("CityHub"), -150, 60, 0, 24);
+        var cityHub = Act(123, "City hub", C("CityHub"), -150, 60, 0, 24);
         Act(131, "Mall", C("Mall"), -216, 60, 10, 20);
         Act(198, "Train home", C("TrainOut"), -260, 60);
         Act(199, "Back in the village", V("TrainIn"), -70, 30);
@@ -186,6 +189,7 @@ public static class Scenes
         void Use(string name, Transform parent, float x, int activity) => Add<UseItem>(Box(Spr(name, parent, x, -2.8f, "Item").gameObject).gameObject).activityNum = activity;
         Use("Novel", home.transform, 3, 6);
         Use("PicnicBasket", garden.transform, 9, 8);
+        Use("TrainTicket", station.transform, -47, 98);
         var mori = Make("Mori", visit.transform, "interactableObject", 3, -2.5f, false);
         Box(mori);
         gm.Mori = mori;
@@ -227,7 +231,8 @@ public static class Scenes
 
         // Fishing at the lake: fishes of every rarity (index 16's name is FishingScript's) and garbage.
         var fs = Add<FishingScript>("FishingScript", lake.transform, 23, -3);
-        Add<Animator>(fs.gameObject);
+        // The line is cast every 3 s (Fish); the CaughtFish trigger reels a catch in (CaughtFish).
+        Add<Animator>(fs.gameObject).State("Fishing", 3, null, (3f, "Fish")).State("Catch", 1, "Fishing", (1f, "CaughtFish")).Transition("Fishing", "Catch", "CaughtFish");
         fs.percentage = 60;
         fs.garbagePercentage = 10;
         fs._Notification = Spr("FishBite", prefabs).gameObject;
@@ -258,6 +263,7 @@ public static class Scenes
         GameObject Popup(string name) { var g = Spr(name, prefabs).gameObject; Add<lerpUp>(g); Add<SetInactive>(g); return g; }
         var gamble = Add<Gambling>(Spr("Gambling", cards.transform, -17, -2.5f).gameObject);
         gamble.percentage = 60;
+        Add<Animator>(gamble.gameObject).State("Cards", 3, null, (3f, "CardPlayed"));
         gamble._Notification = Spr("CardOffer", prefabs).gameObject;
         gamble._Addcarrots = Popup("PlusCarrots");
         gamble._Minuscarrots = Popup("MinusCarrots");
@@ -377,9 +383,9 @@ public static class Scenes
             (clock.shop, clock.minuteHand, clock.hourHand, clock.shopHand) = (s, Img("MinuteHand", clock.transform), Img("HourHand", clock.transform), Img("ShopHand", clock.transform));
             return s;
         }
-        Shop("Yori's Shop", ShopUIPage.ShopLocation.VILLAGE);
-        Shop("City Shop", ShopUIPage.ShopLocation.CITY);
-        Shop("Station Shop", ShopUIPage.ShopLocation.TRAINSTATION);
+        Btn("YoriStall", town.transform, Shop("Yori's Shop", ShopUIPage.ShopLocation.VILLAGE).Open);
+        Btn("CityStall", cityHub.transform, Shop("City Shop", ShopUIPage.ShopLocation.CITY).Open);
+        Btn("StationStall", station.transform, Shop("Station Shop", ShopUIPage.ShopLocation.TRAINSTATION).Open);
         var pop = uic.itemPopup = Add<ShopPopup>("ShopPopup", ui);
         pop.group = Add<CanvasGroup>(pop.gameObject);
         pop.group.alpha = 0;
@@ -402,6 +408,7 @@ public static class Scenes
         var gp = uic.gachaManager = Add<GachaponManager>(Page("GachaponManager"));
         lh.gachaManager = gp;
         gp.pagesView = Scroll("Album", gp.transform);
+        Btn("RollButton", gp.transform, () => machine.Roll());
         gp.pages = new List<GachaPage>();
         var gpage = Add<GachaPage>("GachaPage", prefabs);
         gpage.pageTransform = (RectTransform)gpage.transform;
@@ -425,6 +432,7 @@ public static class Scenes
         roll.group = Add<CanvasGroup>(roll.gameObject);
         roll.group.alpha = 0;
         roll.gachaArt = Img("GachaArt", roll.transform);
+        Btn("Capsule", roll.transform, roll.Wriggle);
         roll.confettiParticles = Add<ParticleSystem>("Confetti", roll.transform);
         roll.ballRenderers = new[] { Img("BallTop", roll.transform), Img("BallBottom", roll.transform) };
         (roll.ballSprites, roll.rareBallSprites) = (new[] { S("BallTop"), S("BallBottom") }, new[] { S("RareBallTop"), S("RareBallBottom") });
@@ -456,8 +464,11 @@ public static class Scenes
 
         var opt = Add<OptionsUIPage>(Page("OptionsUIPage"));
         (opt.musicSlider, opt.sfxSlider, opt.notificationsEnabled) = (Add<Slider>("MusicVolume", opt.transform), Add<Slider>("SfxVolume", opt.transform), Add<Toggle>("Notifications", opt.transform));
+        opt.musicSlider.onValueChanged.AddListener(opt.AdjustMusicVolume);
+        opt.sfxSlider.onValueChanged.AddListener(opt.AdjustSFXVolume);
+        opt.notificationsEnabled.onValueChanged.AddListener(opt.ToggleNotifications);
         Btn("RateButton", opt.transform, () => EPPZ.Rate.Plugin.Rate.NativePluginInstance().OpenAppStoreRatingPage());
-        (EPPZ.Rate.Rate.androidAppID, EPPZ.Rate.Rate.iOSAppID) = ("com.tsuki.adventure", "1400000000");
+        (EPPZ.Rate.Rate.androidAppID, EPPZ.Rate.Rate.iOSAppID) = ("com.example.game", "0000000000");
         var cash = uic.cashShopManager = Add<CashShopUIPage>(Page("CashShopUIPage"));
         IAPItem Iap(string name, string price, UnityAction reward)
         {
@@ -512,6 +523,7 @@ public static class Scenes
         var mt = menu.transform;
         uic.itemsBtn = Btn("ItemsButton", mt, im.ToggleItems);
         uic.mailBtn = Btn("MailButton", mt, gm.CollectMail);
+        gm._items[32].visibleItem = uic.mailBtn.gameObject;
         var townBtn = Btn("TownButton", mt, gm.ToTown);
         Add<SetInactiveOnFocus>(Img("TownHint", townBtn.transform).gameObject).activityNum = 21;
         var gachaBtn = Btn("GachaButton", mt, gp.Open);
@@ -527,6 +539,7 @@ public static class Scenes
         var hb = gm.helpButton = Add<HelpButton>(Btn("HelpButton", ui, help.Open).gameObject);
         hb.icon = hb.GetComponent<Image>();
         hb.glow = Img("HelpGlow", hb.transform);
+        hb.glowing = true;
         uic.bounceCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.7f, 1.1f), new Keyframe(1, 1));
         uic._rarityIcon = Img("RarityIcon", ui);
         uic.rarity = new[] { S("Common"), S("Uncommon"), S("Rare"), S("Legendary") };
@@ -534,5 +547,6 @@ public static class Scenes
         uic.fishIcon = Img("FishIcon", caught.transform);
         uic.fishName = Txt("FishName", caught.transform);
         Btn("CloseFish", caught.transform, Add<SetInactive>(caught).SetAactiveFalse);
+        foreach (var b in Resources.FindObjectsOfTypeAll<Button>()) b.onClick.AddListener(am.SfxPlay);
     }
 }

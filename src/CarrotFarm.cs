@@ -163,7 +163,11 @@ public class CarrotFarm : MonoBehaviour
             carrotColl.enabled = true;
             // Item 32 is added only while the player is away from the carrot farm and does not
             // already hold it.
-            if (GameManager.instance._save._location != GameManager.Location.MushroomVillage && !GameManager.instance.HasInventoryItem(32)) GameManager.instance.AddInventoryItem(32);
+            if (GameManager.instance._save._location != GameManager.Location.MushroomVillage && !GameManager.instance.HasInventoryItem(32))
+            {
+                GameManager.instance.AddInventoryItem(32);
+                GameManager.instance.CheckItems();
+            }
 
         }
 
@@ -187,10 +191,7 @@ public class CarrotFarm : MonoBehaviour
         // Whole minutes left, counted from 119; after 30 minutes this is 89, shown as "1h 29m".
         int mins = 119 - (int)timeSpan.TotalMinutes;
 
-        if (carrotSize == 0)
-        {
-            starsGroup.alpha = 0;
-        }
+        starsGroup.alpha = carrotSize > 0 ? 1 : 0;
 
         if (timeSpan.TotalMinutes >= 120)
         {

@@ -14,6 +14,8 @@ public class DialogueManager : MonoBehaviour
 
     public bool showing;
 
+    Dialogue dialogue;
+    int convoNum;
     Dialogue.Conversation convo;
     Dialogue.DialogueLine[] lines;
     int line;
@@ -38,6 +40,8 @@ public class DialogueManager : MonoBehaviour
 
     public void ShowConvo(Dialogue dialogue, int convoNum)
     {
+        this.dialogue = dialogue;
+        this.convoNum = convoNum;
         convo = dialogue._dialogues[convoNum];
         showing = true;
         closing = asking = answered = false;
@@ -104,11 +108,27 @@ public class DialogueManager : MonoBehaviour
             {
                 showing = closing = false;
                 box.SetActive(false);
+                TutorialGoesOn();
             }
             return;
         }
         if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
             Next();
+    }
+
+    // The tutorial's talks lead on: Mori's to her house, the harvest talk (1) to the town, and Yori's
+    // talk in the shop (2) lets the back button close it.
+    void TutorialGoesOn()
+    {
+        GameManager gm = GameManager.instance;
+        if (gm._save.tutorialProgress >= 5)
+            return;
+        if (dialogue.gameObject == gm.Mori)
+            gm.SetActivity(32);
+        else if (gm._save._currentActivity == 32 && convoNum == 1)
+            gm.SetActivity(21);
+        else if (dialogue == gm.yoriTutorialDialogue && convoNum == 2)
+            UIController.instance.backButton.interactable = true;
     }
 
     // The line in the chosen language, else English, else its first translation.

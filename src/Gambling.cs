@@ -56,11 +56,13 @@ public class Gambling : MonoBehaviour
     }
 
     /// <summary>
-    /// Num may be negative; carrots are not clamped, so a loss can take the balance below zero.
+    /// Num may be negative; as in GameManager.UseCarrots, a loss never takes the balance below zero.
     /// </summary>
     public void Additem(int Num)
     {
         GameManager.instance._save.carrots += Num;
+        if (GameManager.instance._save.carrots <= 0)
+            GameManager.instance._save.carrots = 0;
         // Both currency labels are refreshed, and the game saved, after each change.
         UIController.instance._currency.text = (GameManager.instance._save.carrots).ToString();
         UIController.instance._currency2.text = (GameManager.instance._save.carrots).ToString();

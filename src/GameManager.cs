@@ -486,6 +486,16 @@ public class GameManager : MonoBehaviour
                 }
             }
 
+            // Load values to active values
+            if (_save.friendship != null && _save._virginBroke != null)
+            {
+                for (int i = 0; i < _Characters.Length; i++)
+                {
+                    _Characters[i].friendShiplevel = _save.friendship[i];
+                    _Characters[i].virginBroke = _save._virginBroke[i];
+                }
+            }
+
             if (startLoad)
             {
                 //Go to Tutorial
@@ -555,16 +565,6 @@ public class GameManager : MonoBehaviour
                 else
                 {
                     _save.tutorialProgress = 5;
-                }
-            }
-
-            // Load values to active values
-            if (_save.friendship != null && _save._virginBroke != null)
-            {
-                for (int i = 0; i < _Characters.Length; i++)
-                {
-                    _Characters[i].friendShiplevel = _save.friendship[i];
-                    _Characters[i].virginBroke = _save._virginBroke[i];
                 }
             }
 
@@ -699,6 +699,9 @@ public class GameManager : MonoBehaviour
         cameraManager.camMode = CameraManager.CamMode.Free;
         yoriTutorialDialogue.InitiateConvo(3);
         _save.tutorialProgress = 5;
+        UIController.instance.menuLocked = false;
+        foreach (Button button in UIController.instance.menuButtons)
+            button.interactable = true;
         SaveGame();
     }
 
@@ -1360,6 +1363,8 @@ public class GameManager : MonoBehaviour
     public void CollectMail()
     {
         print("collected mail");
+        RemoveInventoryItem(32);
+        CheckItems();
         SpawnCarrots(25, new Vector3(UIController.instance.mailBtn.transform.position.x, UIController.instance.mailBtn.transform.position.y, -1));
         _save._CarrotStartTime = instance.CurrentTime;
         farm.UpdateCarrot();

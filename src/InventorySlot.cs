@@ -34,6 +34,7 @@ public class InventorySlot : MonoBehaviour
 
 	public void Open()
 	{
-		StartCoroutine(UIController.instance.itemPopup.OpenDefault(position));
+		if (item.enabled)
+			StartCoroutine(UIController.instance.itemPopup.OpenDefault(position));
 	}
 }

@@ -11,7 +11,7 @@ public class EconomyTests : GameTest
     static GachaponManager Gp => Ui.gachaManager;
     static System.Collections.Generic.Dictionary<int, LocalNotification.Entry> N => LocalNotification.Scheduled;
     static ShopUIPage Yori => The<ShopUIPage>("Yori's Shop");
-    const string Open = "press \"Yori's Shop\" Open", W = "press GachaponRoll Wriggle";
+    const string Open = "press \"Yori's Shop\" Open", W = "press Capsule onClick";
 
     static void Seed(Func<bool> ok)
     {
@@ -28,7 +28,8 @@ public class EconomyTests : GameTest
     public void ShopSellsAStallItemForCarrots()
     {
         Veteran();
-        Run(Open, "press Stall0 onClick", "press Buy onClick", "wait 2");
+        Travel("ToTown");
+        Run("press YoriStall onClick", "press Stall0 onClick", "press Buy onClick", "wait 2");
         Assert.Equal((380, "Straw Hat"), (Save.carrots, Save.inventoryItems.Single().name));
         Assert.False(Yori.stallItems[0].itemButton.interactable || !Yori.stallItems[0].soldIcon.activeSelf);
         NoErrors(Output);
@@ -109,8 +110,10 @@ public class EconomyTests : GameTest
     {
         Veteran();
         The<GachaMachine>().createdBalls.ForEach(b => b.name = "GachaBall");
+        Menu();
+        Run("press GachaButton onClick");
         Seed(() => Random.Range(0, 10) > 0 && Random.Range(0, 3) == 2);
-        Run("press GachaMachine Roll", W, W, W, "wait 130", W);
+        Run("press RollButton onClick", W, W, W, "wait 130", W);
         Assert.Equal((400, "Frog Toy", 2), (Save.carrots, Gp.roll.gTitle.text, Save.gachaCollected.Single()));
         Assert.Same(Gp.gachaItems[2].art, Resources.FindObjectsOfTypeAll<Toy>().Single(t => t.transform.parent == Camera.main.transform).sr.sprite);
         NoErrors(Output);
@@ -201,14 +204,19 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void FishingCatchesAFishOnATap()
+    public void FishingBitesByItselfAndATapCatchesAFish()
     {
         Veteran();
         Travel("SetActivity 3");
         var fs = The<FishingScript>();
         fs.percentage = 100;
-        Run("press FishingScript Fish", "tap 960 900", "press FishingScript CaughtFish");
-        Assert.Contains("CaughtFish", fs.GetComponent<Animator>().triggers);
+        Steps(100);
+        Assert.Null(fs._newNotif);
+        Steps(100);
+        Assert.NotNull(fs._newNotif);
+        Run("tap 960 900", "wait 50");
+        Assert.Empty(Save.inventoryItems);
+        Steps(20);
         string fish = Save.inventoryItems.Single().name;
         Assert.Equal(new[] { Array.FindIndex(fs._fishes, f => f._name == fish) }, Save.fishVirginity);
         Assert.True(Ui.NewFishCaught.activeSelf && Ui.fishName.text == fish);
@@ -265,13 +273,23 @@ public class EconomyTests : GameTest
         Travel("SetActivity 5");
         var g = The<Gambling>();
         g.percentage = 100;
-        Run("press Gambling CardPlayed", "tap 960 900");
+        Run("wait 180", "tap 960 900");
         int carrots = Save.carrots;
         Assert.Contains(carrots, new[] { 450, 550 });
         Assert.Contains(Resources.FindObjectsOfTypeAll<lerpUp>(), l => l.name == (carrots > 500 ? "Plus" : "Minus") + "Carrots(Clone)");
         Boot();
         Assert.Equal(carrots, Save.carrots);
         NoErrors(Output);
+    }
+
+    [Fact]
+    public void CardLossesStopAtZero()
+    {
+        Veteran(s => s.carrots = 50);
+        Seed(() => Random.Range(0, 2) == 1 && Random.Range(0, 2) == 1);
+        The<Gambling>().Gamble();
+        The<Gambling>().Gamble();
+        Assert.Equal(0, Save.carrots);
     }
 
     // Issue 4 item 5.
@@ -312,9 +330,10 @@ public class EconomyTests : GameTest
     public void NotificationsOffCancelsAllAndOnRestoresThemWithTheDailyOne()
     {
         Veteran();
-        Run("press MailButton onClick", "press OptionsUIPage ToggleNotifications false", "press MailButton onClick");
+        Menu();
+        Run("press OptionsButton onClick", "press Notifications set_isOn false");
         Assert.Empty(N);
-        Run("press OptionsUIPage ToggleNotifications true");
+        Run("press Notifications set_isOn true");
         Assert.Equal(new[] { 69, 70, 71, 777 }, N.Keys.OrderBy(k => k));
         Assert.Equal(DateTime.Today.AddHours(32), N[777].due, TimeSpan.FromSeconds(5));
     }
@@ -323,12 +342,14 @@ public class EconomyTests : GameTest
     public void OptionsShowTheSaveAndSaveChanges()
     {
         Veteran(s => (s._volumn, s._sfx, s._notification) = (.3f, .8f, false));
+        Menu();
         Run("press OptionsButton onClick");
         var o = The<OptionsUIPage>();
         Assert.Equal((.3f, .8f, false), (o.musicSlider.value, o.sfxSlider.value, o.notificationsEnabled.isOn));
-        Run("press OptionsUIPage AdjustMusicVolume 0.6", "press OptionsUIPage AdjustSFXVolume 0.1");
-        Assert.Equal(.6f, PlayerPrefs.GetFloat("MUSIC_LEVEL"));
+        Run("press MusicVolume set_value 0.6", "press SfxVolume set_value 0.1");
+        Assert.Equal((.6f, .6f), (PlayerPrefs.GetFloat("MUSIC_LEVEL"), The<AudioManager>()._MusicSource.volume));
         Boot();
+        Menu();
         Run("press OptionsButton onClick");
         o = The<OptionsUIPage>();
         Assert.Equal((.6f, .1f), (o.musicSlider.value, o.sfxSlider.value));
@@ -342,7 +363,7 @@ public class EconomyTests : GameTest
         Save._volumn = .9f;
         Steps(1);
         Assert.Equal(.9f, The<AudioManager>()._MusicSource.volume);
-        Run("press AudioManager SfxPlay");
+        Run("press HelpButton onClick");
         Assert.Contains("[Audio] one shot Pop (volume 0.7)", Output);
     }
 
@@ -364,7 +385,7 @@ public class EconomyTests : GameTest
     public void GachaToyIsSharedAsAPicture()
     {
         Veteran();
-        Run("press GachaMachine Roll", "press ShareToy onClick", "wait 3");
+        Run("press GachaMachine Roll", W, W, W, "wait 80", "press ShareToy onClick", "wait 3");
         string png = Path.Combine(dir, "share.png");
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(png).Take(4));
         Assert.Contains($"[NativeShare] share sheet gets file {png}, subject \"New Toy!\", text \"{Gp.roll.loadedGacha.description}\"", Output);

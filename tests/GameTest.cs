@@ -72,6 +72,9 @@ public abstract class GameTest : IDisposable
 
     protected static void Steps(int frames) => Run("wait " + frames);
 
+    // A world tap where nothing stands: past the tutorial it opens the menu.
+    protected static void Menu() => Run("tap 100 1000");
+
     // Runs the activity set by a travel button: the blackout fades in, then runs it.
     protected static void Travel(string button) => Run("press GameManager " + button, "wait 40");
 

@@ -45,10 +45,12 @@ public class LifeTests : GameTest
     {
         Boot();
         (Save.tutorialProgress, Save.inventory, Save.inventoryItems) = (0, new[] { 0, 2, 2, 5, 7 }, null);
+        for (int i = 0; i < 4; i++) Gm._Characters[i].friendShiplevel = new[] { 2, 3, 1, 0 }[i];
         (Save.diarySaves, Save._diaryNum, Save._diaryDate) = (null, new List<int> { 3 }, new List<string> { "05/02/2020" });
         Gm.SaveGame();
         Boot();
         Assert.Equal(new[] { ("Flower Pot", 2), ("Teapot", 1), ("Kite", 1) }, Save.inventoryItems.Select(i => (i.name, i.quantity)));
+        Assert.Equal(new[] { 2, 3, 1, 0 }, Gm._Characters.Select(c => c.friendShiplevel));
         Assert.Equal(5, Save.tutorialProgress);
         var d = Save.diarySaves[0];
         Assert.Equal((3, new DateTime(2020, 2, 5), true), (d.diaryNumber, d.dateAchieved, d.triggered));
@@ -172,30 +174,28 @@ public class LifeTests : GameTest
     }
 
     [Fact]
-    public void TutorialSteps()
+    public void TutorialIsWalkedWithTapsAndButtons()
     {
         Boot(frames: 120);
         var dm = Ui.dialogueManager;
-        Run("press Next onClick", "press Next onClick", "wait 2");
-        Gm.SetActivity(32);
-        Steps(130);
-        Assert.Equal("This is my house. Your carrot looks ready: tap it to harvest it!", dm.text.text);
-        Run("press Next onClick", "wait 2");
+        Run("tap 100 1000", "tap 100 1000", "wait 130");
+        Assert.Equal((32, "This is my house. Your carrot looks ready: tap it to harvest it!"), (Save._currentActivity, dm.text.text));
+        Run("tap 100 1000", "wait 2");
         TapWorld(Gm.farm.carrotColl.transform.position);
         Assert.Equal("What a carrot! Now go and see Yori in town.", dm.text.text);
         Assert.InRange((Gm.CurrentTime - Save._CarrotStartTime).TotalMinutes, 115, 116);
-        Run("press Next onClick", "wait 2");
-        Gm.SetActivity(21);
-        Steps(100);
-        Assert.Equal((1, "Hello Tsuki! I am Yori, I run the village shop."), (Save.tutorialProgress, dm.text.text));
-        Run("press Next onClick", "press Next onClick", "wait 2", "press \"Yori's Shop\" Open");
-        Assert.False(Ui.backButton.interactable);
-        Steps(70);
-        Assert.Equal((2, "Everything here costs carrots. Tap an item to see it."), (Save.tutorialProgress, dm.text.text));
-        Run("press \"Yori's Shop\" Close");
-        Assert.Equal(3, Save.tutorialProgress);
-        Steps(70);
+        Run("tap 100 1000", "wait 100");
+        Assert.Equal((21, 1, "Hello Tsuki! I am Yori, I run the village shop."), (Save._currentActivity, Save.tutorialProgress, dm.text.text));
+        Run("tap 100 1000", "tap 100 1000", "wait 2", "press YoriStall onClick", "wait 70", "press BackButton onClick");
+        Assert.Equal((2, "Everything here costs carrots. Tap an item to see it.", true), (Save.tutorialProgress, dm.text.text, The<ShopUIPage>("Yori's Shop").Visible));
+        Run("tap 100 1000", "wait 2", "press BackButton onClick", "wait 70");
         Assert.Equal((5, "Come back any time, the stall changes every four hours!"), (Save.tutorialProgress, dm.text.text));
+        Run("tap 100 1000", "wait 2", "press DiaryButton onClick");
+        Assert.False(Ui.diaryManager.Visible);
+        Run("tap 100 1000", "press DiaryButton onClick");
+        Assert.True(Ui.diaryManager.Visible);
+        Boot();
+        Assert.Equal((5, 21), (Save.tutorialProgress, Save._currentActivity));
         NoErrors(Output);
     }
 
@@ -256,25 +256,51 @@ public class LifeTests : GameTest
         Assert.Equal(sprite >= 0, f.bigCarrot.enabled);
         if (sprite >= 0) Assert.Equal(f.carrotSprites[sprite], f.bigCarrot.sprite);
         Assert.Equal((minutes >= 120, timer), (f.carrotColl.enabled, f.carrotTimer.TextComponent.text));
-        Assert.Equal(size, f.stars.Count(s => s.color.Equals(f.starColor)));
+        Assert.Equal((size, size > 0 ? 1 : 0), (f.stars.Count(s => s.color.Equals(f.starColor)), f.starsGroup.alpha));
         Assert.Equal(1 + size / 10f, f.bigCarrot.transform.localScale.x, 3);
     }
 
     [Fact]
-    public void CarrotMailInTheCity()
+    public void CarrotMailComesInTheCityAndIsUsedUp()
     {
         Veteran();
-        Save._CarrotStartTime = Ago(3);
-        Gm.farm.UpdateCarrot();
-        Assert.False(Gm.HasInventoryItem(32));
+        Assert.False(Gm.HasInventoryItem(32) || Ui.mailBtn.gameObject.activeSelf);
         Save._location = L.City;
-        Gm.farm.UpdateCarrot();
-        Assert.Equal("Carrot Mail", Assert.Single(Save.inventoryItems).name);
-        Run("press MailButton onClick");
-        Assert.Equal(25, Flying);
-        Assert.InRange((Gm.CurrentTime - Save._CarrotStartTime).TotalSeconds, 0, 1);
-        Assert.False(Gm.farm.carrotColl.enabled);
-        Assert.Equal("Mail waiting", LocalNotification.Scheduled[70].title);
+        Steps(1);
+        for (int i = 1; i <= 2; i++)
+        {
+            Assert.Equal("Carrot Mail", Assert.Single(Save.inventoryItems).name);
+            Menu();
+            Run("press MailButton onClick");
+            Assert.Equal(25, Flying);
+            Assert.InRange((Gm.CurrentTime - Save._CarrotStartTime).TotalSeconds, 0, 1);
+            Assert.False(Gm.farm.carrotColl.enabled || Ui.mailBtn.gameObject.activeSelf);
+            Assert.Empty(Save.inventoryItems);
+            Assert.Equal("Mail waiting", LocalNotification.Scheduled[70].title);
+            Steps(120);
+            At(10 + 3 * i);
+            Steps(1);
+        }
+    }
+
+    [Fact]
+    public void ATicketBoughtAtTheStationTakesTsukiToTheCity()
+    {
+        Veteran();
+        Menu();
+        Run("press TrainButton onClick", "wait 40", "press StationStall onClick");
+        int slot = Array.FindIndex(The<ShopUIPage>("Station Shop").stallItems, s => s.itemNumber == 13);
+        Run($"press Stall{slot} onClick", "press Buy onClick", "press BackButton onClick", "wait 2");
+        Assert.Equal((470, "Train Ticket"), (Save.carrots, Save.inventoryItems.Single().name));
+        Menu();
+        Run("press TrainButton onClick", "wait 40");
+        TapWorld(new Vector3(-47, -2.8f, 0));
+        Run("press UseButton onClick", "wait 40");
+        Assert.Equal((98, L.City, 99, false), (Save._currentActivity, Save._location, Save._NextActivity, Gm.HasInventoryItem(13)));
+        At(11.1);
+        Run("pause", "resume", "wait 40");
+        Assert.Equal(99, Save._currentActivity);
+        NoErrors(Output);
     }
 
     [Fact]
@@ -298,6 +324,8 @@ public class LifeTests : GameTest
         Assert.True(Gm._dailyRewardPopUp.activeSelf);
         Assert.Equal(new[] { true, true, true, false }, Gm._rewardCollected.Take(4).Select(g => g.activeSelf));
         Assert.Equal(new[] { "Reward4" }, Gm._rewardbtn.Where(b => b.enabled).Select(b => b.name));
+        Run("press Reward5 onClick");
+        Assert.Equal(0, Flying);
         Run("press Reward4 onClick");
         Assert.Equal((40, 4, true), (Flying, Save._dailyPrizeNum, LocalNotification.Scheduled.ContainsKey(777)));
         Steps(120);
@@ -331,6 +359,7 @@ public class LifeTests : GameTest
         Veteran(s => s.inventoryItems.AddRange(Enumerable.Range(16, 11).Select(i => Item(i, i == 17 ? 3 : 1))));
         var bag = Ui.itemsMenu;
         var pop = Ui.itemPopup;
+        Menu();
         Run("press ItemsButton onClick", "wait 30");
         Assert.Equal((true, 12), (bag.itemsMenu.gameObject.activeSelf, bag.slots.Count));
         Assert.Equal((false, true, "3"), (bag.slots[0].quantityDisplay.activeSelf, bag.slots[1].quantityDisplay.activeSelf, bag.slots[1].quantity.text));
@@ -347,6 +376,10 @@ public class LifeTests : GameTest
         Gm.inventory.inventorySlot[1].GetComponent<Button>().onClick.Invoke();
         Steps(1);
         Assert.Equal((true, true, "15"), (pop.sellButton.activeSelf, pop.quantityUI.activeSelf, pop.price.text));
+        Run("press ClosePopup onClick", "wait 2");
+        Gm.inventory.inventorySlot[13].GetComponent<Button>().onClick.Invoke();
+        Steps(1);
+        Assert.False(pop.visible);
         NoErrors(Output);
     }
 }

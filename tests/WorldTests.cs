@@ -31,15 +31,18 @@ public class WorldTests : GameTest
     [Fact]
     public void RateOpensTheAndroidStorePage()
     {
-        Boot();
-        Run("press RateButton onClick");
-        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.tsuki.adventure", Output);
+        Veteran();
+        Menu();
+        Run("press OptionsButton onClick", "press RateButton onClick");
+        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.game", Output);
     }
 
     [Fact]
     public void CashShopShowsPricesAndRewardsOnlyPaidPurchases()
     {
-        Boot();
+        Veteran();
+        Menu();
+        Run("press CashShopButton onClick");
         Assert.Equal("$0.99", The<IAPItem>("Carrots1000").priceText.text);
         Run("press Carrots1000 onClick");
         Assert.Equal(500, Save.carrots);
@@ -89,19 +92,22 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void CinematicLetterTapsAndLoop()
+    public void CinematicPlaysToTheLetterAndTapsCarryItIntoTheGame()
     {
-        Boot(Scenes.Cinematic);
+        Boot(Scenes.Cinematic, 600);
         var m = The<Manager>();
+        Run("press Skip onClick");
+        Assert.Equal(("Scene2Loop", false), (m.scene.state, m.Skipbutton.activeSelf));
         Tap(0, 0.5f);
-        Assert.True(m.scene.GetBool("Continue"));
         Assert.Contains("one shot Cutscene10", Output);
+        Steps(120);
+        Assert.Equal(("Scene2Continue", false), (m.scene.state, m.Skipbutton.activeSelf));
         Tap(0, -3.5f);
-        Assert.False(m.scene.GetBool("Continue"));
-        m.scene.state = "Scene2Loop";
-        Run("press Manager Skip");
-        Assert.False(m.Skipbutton.activeSelf);
-        Assert.Equal("Scene2Loop", m.scene.state);
+        Steps(400);
+        Assert.Equal("Scene5", m.scene.state);
+        Steps(40);
+        Assert.Equal(Scenes.Game, SceneNow);
+        NoErrors(Output);
     }
 
     [Fact]
@@ -433,8 +439,7 @@ public class WorldTests : GameTest
         var raw = The<ScrollingRawImage>();
         Assert.Equal(Time.time * 0.1f, raw.uvRect.x, 4);
         var hb = Gm.helpButton;
-        hb.glowing = true;
-        Steps(45);
+        Steps(42);
         Assert.Equal(0.75f, hb.glow.color.a, 2);
         Steps(30);
         Assert.Equal(0.75f, hb.glow.color.a, 2);

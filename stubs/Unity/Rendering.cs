@@ -1,5 +1,6 @@
-// Stand-in for Unity's engine (UnityEngine): orthographic Camera, Screen, and the renderer, sound and
-// animation parts, which only keep what is set on them (plays are printed). Texture2D encodes a real PNG.
+// Stand-in for Unity's engine (UnityEngine): orthographic Camera, Screen, a plain Animator state machine,
+// and the renderer and sound parts, which only keep what is set on them (plays are printed). Texture2D
+// encodes a real PNG.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -139,18 +140,63 @@ namespace UnityEngine
         public void Emit(int count) => Console.WriteLine($"[Particles] {name} emits {count}");
     }
 
-    // Keeps its parameters; the current state is the one last set by CrossFade, else defaultState.
+    // Plays the states its controller declares (State, Transition; the first is the default), else only
+    // keeps its parameters. A state runs for its length and sends its events (a method name at a time)
+    // to the object's components, as SendMessage does; at its end it goes to its next state, or plays
+    // again. A transition on a bool or a trigger (used up when taken) goes at once, or atEnd only at
+    // the state's end. CrossFade jumps to a state; disabling returns to defaultState. No curves,
+    // blending or layers.
     public sealed class Animator : Behaviour
     {
         public string defaultState, state, lastTrigger;
         public Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public List<string> triggers = new List<string>();
+        public Dictionary<string, (float length, string next, (float time, string function)[] events)> states = new Dictionary<string, (float, string, (float, string)[])>();
+        public List<(string from, string to, string parameter, bool value, bool atEnd)> transitions = new List<(string, string, string, bool, bool)>();
+        public float stateTime;
+
+        public Animator State(string name, float length, string next = null, params (float time, string function)[] events)
+        {
+            states[name] = (length, next, events);
+            defaultState ??= name;
+            return this;
+        }
+
+        public Animator Transition(string from, string to, string parameter, bool value = true, bool atEnd = false)
+        {
+            transitions.Add((from, to, parameter, value, atEnd));
+            return this;
+        }
 
         public void SetTrigger(string name) { lastTrigger = name; if (!triggers.Contains(name)) triggers.Add(name); }
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void CrossFade(string stateName, float normalizedTransitionDuration) => state = stateName;
+        public void CrossFade(string stateName, float normalizedTransitionDuration) { state = stateName; stateTime = 0; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state ?? defaultState };
+
+        void Update()
+        {
+            string name = state ?? defaultState;
+            if (name == null || !states.TryGetValue(name, out var s)) return;
+            float from = stateTime;
+            stateTime += Time.deltaTime;
+            foreach (var e in s.events)
+                if (e.time > from && e.time <= stateTime)
+                    foreach (Component c in gameObject.components.ToArray())
+                        if (c is MonoBehaviour) EngineHost.Send(c, e.function);
+            bool end = stateTime >= s.length;
+            foreach (var t in transitions)
+                if (t.from == name && (end || !t.atEnd) && (triggers.Contains(t.parameter) || GetBool(t.parameter)) == t.value)
+                {
+                    triggers.Remove(t.parameter);
+                    CrossFade(t.to, 0);
+                    return;
+                }
+            if (end && s.next != null) CrossFade(s.next, 0);
+            else if (end) stateTime -= s.length;
+        }
+
+        void OnDisable() => CrossFade(null, 0);
     }
 
     public struct AnimatorStateInfo

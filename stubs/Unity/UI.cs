@@ -27,6 +27,16 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        public List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
+    }
 }
 
 namespace UnityEngine.EventSystems
@@ -88,14 +98,19 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
+    // A new value (set by code or by the user moving it) invokes onValueChanged.
     public class Slider : Selectable
     {
-        public float value;
+        float _value;
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
+        public float value { get { return _value; } set { if (_value == value) return; _value = value; onValueChanged.Invoke(value); } }
     }
 
     public class Toggle : Selectable
     {
-        public bool isOn;
+        bool _isOn;
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+        public bool isOn { get { return _isOn; } set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); } }
     }
 
     public class ScrollRect : UIBehaviour
