@@ -107,8 +107,9 @@ public static class Host
 
     // What a button's onClick does: a public method of a component on the named object (active
     // objects first, then inactive ones, prefabs last; else an object holding a component of that
-    // type name); NAME#N takes the N-th of several (0 the first). "onClick" runs the object's Button
-    // when a tap could reach it: active, enabled, interactable, under no CanvasGroup that blocks it.
+    // type name); NAME#N takes the N-th of several (0 the first). "onClick" runs the object's Button,
+    // and set_value and set_isOn move its Slider or Toggle, when a tap could reach it: active, enabled,
+    // interactable, under no CanvasGroup that blocks it.
     static void Press(string objName, string method, string arg)
     {
         var all = Resources.FindObjectsOfTypeAll<GameObject>().OrderBy(g => g.activeInHierarchy ? 0 : Root(g.transform).name == "Prefabs" ? 2 : 1).ToList();
@@ -117,13 +118,13 @@ public static class Host
         var go = all.Where(g => g.name == objName).Skip(n).FirstOrDefault()
             ?? all.Where(g => g.GetComponents<Component>().Any(c => c.GetType().Name == objName)).Skip(n).FirstOrDefault();
         if (go == null) { Console.WriteLine("no object " + objName); return; }
-        if (method == "onClick" && go.GetComponent<Button>() is Button button)
+        var control = method == "onClick" ? go.GetComponent<Button>() : method == "set_value" ? go.GetComponent<Slider>() : method == "set_isOn" ? go.GetComponent<Toggle>() : (Selectable)null;
+        if (control != null)
         {
-            string why = !go.activeInHierarchy ? "not active" : !button.enabled ? "disabled" : !button.interactable ? "not interactable"
+            string why = !go.activeInHierarchy ? "not active" : !control.enabled ? "disabled" : !control.interactable ? "not interactable"
                 : Blocked(go.transform) ? "under a CanvasGroup that takes no input" : null;
-            if (why == null) button.onClick.Invoke();
-            Console.WriteLine($"pressed {go.name} (onClick)" + (why == null ? "" : $": {why}, nothing happens"));
-            return;
+            if (why != null) { Console.WriteLine($"pressed {go.name} ({method}): {why}, nothing happens"); return; }
+            if (control is Button button) { button.onClick.Invoke(); Console.WriteLine($"pressed {go.name} (onClick)"); return; }
         }
         foreach (var c in go.GetComponents<MonoBehaviour>())
             foreach (var m in c.GetType().GetMethods().Where(m => m.Name == method).OrderBy(m => m.GetParameters().Count(p => p.ParameterType == typeof(string))))

@@ -47,6 +47,8 @@ public static class Scenes
 
     static Button Btn(string name, Transform parent, UnityAction click = null) { var b = Add<Button>(Img(name, parent).gameObject); if (click != null) b.onClick.AddListener(click); return b; }
     static SpriteRenderer Spr(string name, Transform parent, float x = 0, float y = 0, string tag = null) { var r = Add<SpriteRenderer>(name, parent, x, y, tag); r.sprite = S(name); return r; }
+    // Shows for 2 s, less than a cast or a deal (3 s); the clip's end event calls SetInactive.Destroy.
+    static GameObject Fleeting(GameObject g) { Add<SetInactive>(g); Add<Animator>(g).State("Show", 2, null, (2f, "Destroy")); return g; }
     static Camera MainCamera() { var c = Add<Camera>("Main Camera", null, 0, 0, "MainCamera"); c.transform.position = new Vector3(0, 0, -10); return c; }
     static Canvas UI() { var c = Add<Canvas>("UI", null); ((RectTransform)c.transform).sizeDelta = new Vector2(1920, 1080); return c; }
 
@@ -235,7 +237,7 @@ public static class Scenes
         Add<Animator>(fs.gameObject).State("Fishing", 3, null, (3f, "Fish")).State("Catch", 1, "Fishing", (1f, "CaughtFish")).Transition("Fishing", "Catch", "CaughtFish");
         fs.percentage = 60;
         fs.garbagePercentage = 10;
-        fs._Notification = Spr("FishBite", prefabs).gameObject;
+        fs._Notification = Fleeting(Spr("FishBite", prefabs).gameObject);
         var fish = Spr("CaughtFish", prefabs).gameObject;
         Add<FishMovement>(fish).rigid = Add<Rigidbody2D>(fish);
         fs._fish = fish;
@@ -260,11 +262,11 @@ public static class Scenes
             arrow.rgbd = Add<Rigidbody2D>(arrow.gameObject);
         }
         Box(Spr("Target", kyudo.transform, 53, -2).gameObject, 1, 8);
-        GameObject Popup(string name) { var g = Spr(name, prefabs).gameObject; Add<lerpUp>(g); Add<SetInactive>(g); return g; }
+        GameObject Popup(string name) { var g = Spr(name, prefabs).gameObject; Add<lerpUp>(g); return Fleeting(g); }
         var gamble = Add<Gambling>(Spr("Gambling", cards.transform, -17, -2.5f).gameObject);
         gamble.percentage = 60;
         Add<Animator>(gamble.gameObject).State("Cards", 3, null, (3f, "CardPlayed"));
-        gamble._Notification = Spr("CardOffer", prefabs).gameObject;
+        gamble._Notification = Fleeting(Spr("CardOffer", prefabs).gameObject);
         gamble._Addcarrots = Popup("PlusCarrots");
         gamble._Minuscarrots = Popup("MinusCarrots");
 
@@ -431,6 +433,7 @@ public static class Scenes
         roll.gachaAnim = Add<Animator>(roll.gameObject);
         roll.group = Add<CanvasGroup>(roll.gameObject);
         roll.group.alpha = 0;
+        roll.group.interactable = roll.group.blocksRaycasts = false;
         roll.gachaArt = Img("GachaArt", roll.transform);
         Btn("Capsule", roll.transform, roll.Wriggle);
         roll.confettiParticles = Add<ParticleSystem>("Confetti", roll.transform);
@@ -439,6 +442,7 @@ public static class Scenes
         roll.toyPrefab = Add<Toy>("Toy", prefabs);
         roll.toyPrefab.sr = Add<SpriteRenderer>(roll.toyPrefab.gameObject);
         roll.descGroup = Group("GachaDescription", roll.transform, 0);
+        roll.descGroup.interactable = false;
         (roll.gTitle, roll.gDesc) = (Txt("GachaTitle", roll.descGroup.transform), Txt("GachaText", roll.descGroup.transform));
         Btn("ShareToy", roll.descGroup.transform, roll.Share);
 
@@ -491,6 +495,7 @@ public static class Scenes
         var help = uic.helpPage = Add<HelpPage>("HelpPage", ui);
         help.group = Add<CanvasGroup>(help.gameObject);
         help.group.alpha = 0;
+        help.group.interactable = help.group.blocksRaycasts = false;
         help.popup = Img("HelpPopup", help.transform);
         Txt("HelpText", help.popup.transform, "Tsuki lives her own life. Harvest carrots, shop, and see what she does each day!");
         var dm = uic.dialogueManager = Add<DialogueManager>("DialogueManager", ui);

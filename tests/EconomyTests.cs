@@ -111,7 +111,7 @@ public class EconomyTests : GameTest
         Veteran();
         The<GachaMachine>().createdBalls.ForEach(b => b.name = "GachaBall");
         Menu();
-        Run("press GachaButton onClick");
+        Run(W, "press ShareToy onClick", "press GachaButton onClick");
         Seed(() => Random.Range(0, 10) > 0 && Random.Range(0, 3) == 2);
         Run("press RollButton onClick", W, W, W, "wait 130", W);
         Assert.Equal((400, "Frog Toy", 2), (Save.carrots, Gp.roll.gTitle.text, Save.gachaCollected.Single()));
@@ -220,6 +220,11 @@ public class EconomyTests : GameTest
         string fish = Save.inventoryItems.Single().name;
         Assert.Equal(new[] { Array.FindIndex(fs._fishes, f => f._name == fish) }, Save.fishVirginity);
         Assert.True(Ui.NewFishCaught.activeSelf && Ui.fishName.text == fish);
+        // The next bite (a cast after the catch) is the only one, and a tap once it has gone catches nothing.
+        Run("press CloseFish onClick", "wait 180");
+        Assert.Single(Resources.FindObjectsOfTypeAll<SetInactive>(), b => b.name == "FishBite(Clone)");
+        Run("wait 150", "tap 960 900", "wait 80");
+        Assert.Equal(1, Save.inventoryItems.Single().quantity);
         NoErrors(Output);
     }
 
@@ -277,6 +282,11 @@ public class EconomyTests : GameTest
         int carrots = Save.carrots;
         Assert.Contains(carrots, new[] { 450, 550 });
         Assert.Contains(Resources.FindObjectsOfTypeAll<lerpUp>(), l => l.name == (carrots > 500 ? "Plus" : "Minus") + "Carrots(Clone)");
+        // The next offer goes after 2 s: a tap then gambles nothing, and no offer or popup is left in town.
+        Run("wait 310", "tap 960 900", "wait 2");
+        Assert.Equal(carrots, Save.carrots);
+        Run("press GameManager ToTown", "wait 240");
+        Assert.DoesNotContain(Resources.FindObjectsOfTypeAll<SetInactive>(), o => o.name.EndsWith("(Clone)"));
         Boot();
         Assert.Equal(carrots, Save.carrots);
         NoErrors(Output);
@@ -343,7 +353,7 @@ public class EconomyTests : GameTest
     {
         Veteran(s => (s._volumn, s._sfx, s._notification) = (.3f, .8f, false));
         Menu();
-        Run("press OptionsButton onClick");
+        Run("press MusicVolume set_value 0.9", "press OptionsButton onClick");
         var o = The<OptionsUIPage>();
         Assert.Equal((.3f, .8f, false), (o.musicSlider.value, o.sfxSlider.value, o.notificationsEnabled.isOn));
         Run("press MusicVolume set_value 0.6", "press SfxVolume set_value 0.1");

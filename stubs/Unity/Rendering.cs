@@ -144,20 +144,20 @@ namespace UnityEngine
     // keeps its parameters. A state runs for its length and sends its events (a method name at a time)
     // to the object's components, as SendMessage does; at its end it goes to its next state, or plays
     // again. A transition on a bool or a trigger (used up when taken) goes at once, or atEnd only at
-    // the state's end. CrossFade jumps to a state; disabling returns to defaultState. No curves,
-    // blending or layers.
+    // the state's end. CrossFade jumps to a state; disabling returns to defaultState. A copy
+    // (Instantiate) plays the same states. No curves, blending or layers.
     public sealed class Animator : Behaviour
     {
         public string defaultState, state, lastTrigger;
         public Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public List<string> triggers = new List<string>();
-        public Dictionary<string, (float length, string next, (float time, string function)[] events)> states = new Dictionary<string, (float, string, (float, string)[])>();
+        public List<(string name, float length, string next, (float time, string function)[] events)> states = new List<(string, float, string, (float, string)[])>();
         public List<(string from, string to, string parameter, bool value, bool atEnd)> transitions = new List<(string, string, string, bool, bool)>();
         public float stateTime;
 
         public Animator State(string name, float length, string next = null, params (float time, string function)[] events)
         {
-            states[name] = (length, next, events);
+            states.Add((name, length, next, events));
             defaultState ??= name;
             return this;
         }
@@ -177,7 +177,8 @@ namespace UnityEngine
         void Update()
         {
             string name = state ?? defaultState;
-            if (name == null || !states.TryGetValue(name, out var s)) return;
+            var s = states.Find(x => x.name == name);
+            if (s.name == null) return;
             float from = stateTime;
             stateTime += Time.deltaTime;
             foreach (var e in s.events)
