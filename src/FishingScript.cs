@@ -151,13 +151,13 @@ public class FishingScript : MonoBehaviour
             }
         }
         // An empty Common pool retries, which can reroll into garbage; if no garbage or open
-        // Common fish exists this recurses without end. Other rarities throw.
+        // Common fish exists this recurses without end. Other rarities fall back one rarity.
         if (_fishList.Count == 0)
         {
             if (rarity == Fishes.Rarity.Common)
                 return GetFish(Fishes.Rarity.Common);
 
-            throw new System.Exception("no fish available:" + rarity);
+            return GetFish(rarity - 1);
         }
         return _fishList[UnityEngine.Random.Range(0, _fishList.Count)];
     }

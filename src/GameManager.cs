@@ -454,9 +454,8 @@ public class GameManager : MonoBehaviour
         if (File.Exists(Application.persistentDataPath + "/savedGames.gd"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
-            _save = (Save)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open))
+                _save = (Save)bf.Deserialize(file);
 
             _save._happiness = 100;
 
@@ -489,7 +488,7 @@ public class GameManager : MonoBehaviour
             // Load values to active values
             if (_save.friendship != null && _save._virginBroke != null)
             {
-                for (int i = 0; i < _Characters.Length; i++)
+                for (int i = 0; i < _Characters.Length && i < _save.friendship.Length; i++)
                 {
                     _Characters[i].friendShiplevel = _save.friendship[i];
                     _Characters[i].virginBroke = _save._virginBroke[i];
@@ -1027,7 +1026,6 @@ public class GameManager : MonoBehaviour
                     //Check friendship
                     if (CheckFriendship(activity))
                     {
-                        _save._currentActivity = activity.GetActivityNum();
                         return true;
                     }
                     else

@@ -45,10 +45,11 @@ public class LocalisationHelper : MonoBehaviour
 		if (File.Exists(Application.persistentDataPath + "/savedGames.gd"))
 		{
 			BinaryFormatter binaryFormatter = new BinaryFormatter();
-			FileStream fileStream = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
-			GameManager.Save save = (GameManager.Save)binaryFormatter.Deserialize(fileStream);
-			fileStream.Close();
-			language = save.language;
+			using (FileStream fileStream = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open))
+			{
+				GameManager.Save save = (GameManager.Save)binaryFormatter.Deserialize(fileStream);
+				language = save.language;
+			}
 		}
 	}
 

@@ -41,6 +41,7 @@ public class ShareManager : MonoBehaviour
         tex.Apply();
         // Returns the saved file path that is handed to NativeShare.
         string filePath = CastleTools.SaveTexture(tex, "share.png");
+        Destroy(tex);
         new NativeShare()
             .AddFile(filePath)
             .SetSubject("New Toy!").SetText(gachaItem.description).Share();
@@ -67,6 +68,7 @@ public class ShareManager : MonoBehaviour
         tex.ReadPixels(new Rect(0, 0, shareTex.width, shareTex.height), 0, 0);
         tex.Apply();
         string filePath = CastleTools.SaveTexture(tex, "share.png");
+        Destroy(tex);
         new NativeShare()
             .AddFile(filePath)
             .SetSubject("New Diary Entry!").SetText(diary.name).Share();

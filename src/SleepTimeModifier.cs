@@ -4,6 +4,7 @@ using UnityEngine;
 [RequireComponent(typeof(CubicleSleepTime))]
 public class SleepTimeModifier : MonoBehaviour
 {
+    [SerializeField]
     protected CubicleSleepTime sleepTime;
 
     public virtual bool Check()
@@ -18,11 +19,11 @@ public class SleepTimeModifier : MonoBehaviour
     /// </summary>
     void Reset()
     {
-        // The guard stops a second Reset on the same component from adding it twice.
-        if (!sleepTime)
+        // An editor reset clears sleepTime, so the guard looks for this component in the array
+        // to stop a second Reset from adding it twice.
+        sleepTime = GetComponent<CubicleSleepTime>();
+        if (sleepTime.modifiers == null || System.Array.IndexOf(sleepTime.modifiers, this) < 0)
         {
-            sleepTime = GetComponent<CubicleSleepTime>();
-
             if (sleepTime.modifiers == null || sleepTime.modifiers.Length == 0)
             {
                 sleepTime.modifiers = new SleepTimeModifier[] { this };

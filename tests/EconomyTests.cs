@@ -257,7 +257,7 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void AKnownFishStacksUnannouncedAndAnEmptyRarePoolThrows()
+    public void AKnownFishStacksUnannouncedAndAnEmptyRarePoolFallsBackOneRarity()
     {
         Veteran(s => { s.fishVirginity = new() { 0 }; s.inventoryItems = new() { Item(16) }; });
         Travel("SetActivity 3");
@@ -268,7 +268,9 @@ public class EconomyTests : GameTest
         Assert.False(Ui.NewFishCaught.activeSelf);
         Assert.Equal((0, 2), (Save.fishVirginity.Single(), Save.inventoryItems.Single().quantity));
         fs._fishes[4].timings = new CubicleSleepTime.Timing[0];
-        Assert.Throws<Exception>(() => fs.GetFish(FishingScript.Fishes.Rarity.Rare));
+        Seed(() => Random.Range(0, 100f) is var v && v > .1f && v <= 2);
+        fs.CaughtFish();
+        Assert.Contains(Save.inventoryItems, i => i.name == "Koi");
     }
 
     [Fact]

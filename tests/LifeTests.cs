@@ -46,6 +46,7 @@ public class LifeTests : GameTest
         Boot();
         (Save.tutorialProgress, Save.inventory, Save.inventoryItems) = (0, new[] { 0, 2, 2, 5, 7 }, null);
         for (int i = 0; i < 4; i++) Gm._Characters[i].friendShiplevel = new[] { 2, 3, 1, 0 }[i];
+        Gm._Characters = Gm._Characters[..3]; // a version with one character fewer
         (Save.diarySaves, Save._diaryNum, Save._diaryDate) = (null, new List<int> { 3 }, new List<string> { "05/02/2020" });
         Gm.SaveGame();
         Boot();
@@ -102,9 +103,11 @@ public class LifeTests : GameTest
         Assert.Equal((2, 0), (Save._currentActivity, Save._NextActivity));
         for (int i = 0; i < 20; i++)
         {
+            int before = Save._currentActivity;
             Save._activityStartTime = Ago(1);
             Gm.RunChecks();
             Assert.Contains(Save._currentActivity, VillageDay);
+            Assert.Equal(before, Gm.prevActivity);
         }
         Gm.NextActivity(-1);
         Assert.Equal(0, Save._currentActivity);
@@ -118,7 +121,6 @@ public class LifeTests : GameTest
         Assert.False(Gm.CheckRequirement(a));
         Save.inventoryItems.Add(Item(12));
         Assert.True(Gm.CheckRequirement(a));
-        Assert.Equal(8, Save._currentActivity);
         void No(Action edit, Action undo)
         {
             edit();
