@@ -58,7 +58,6 @@ public class EconomyTests : GameTest
         Assert.All(Save.shopSaveStates.Single(x => x.shopName == "City Shop").shopItems, i => Assert.InRange(i, 8, 11));
     }
 
-    // Issue 4 item 6.
     [Fact]
     public void RerollStocksUnownedLocalItemsAndEmptiesTheRest()
     {
@@ -304,7 +303,6 @@ public class EconomyTests : GameTest
         Assert.Equal(0, Save.carrots);
     }
 
-    // Issue 4 item 5.
     [Fact]
     public void HarvestSchedulesTheFarmCountdown()
     {
@@ -320,7 +318,6 @@ public class EconomyTests : GameTest
         NoErrors(Output);
     }
 
-    // Issue 4 item 2.
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -337,7 +334,6 @@ public class EconomyTests : GameTest
         Assert.Equal(TimeSpan.FromMinutes(5), N[666].delay);
     }
 
-    // Issue 4 item 7.
     [Fact]
     public void NotificationsOffCancelsAllAndOnRestoresThemWithTheDailyOne()
     {
@@ -379,7 +375,7 @@ public class EconomyTests : GameTest
         Assert.Contains("[Audio] one shot Pop (volume 0.7)", Output);
     }
 
-    // Issue 4 item 3; CityHub overrides by sublocation.
+    // CityHub overrides by sublocation.
     [Fact]
     public void TrackFollowsLocationThenSublocationOnFocus()
     {
