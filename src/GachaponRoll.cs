@@ -66,7 +66,7 @@ public class GachaponRoll : MonoBehaviour
     public void SpawnGacha(GachaponManager.GachaItem _gacha)
     {
         UIController.instance.OpenMenu();
-        Toy toy = (Toy)Instantiate(toyPrefab, Camera.main.transform);
+        Toy toy = Instantiate(toyPrefab, Camera.main.transform);
         toy.sr.sprite = _gacha.art;
         toy.transform.position = Camera.main.transform.position;
     }

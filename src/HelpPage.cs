@@ -17,13 +17,13 @@ public class HelpPage : MonoBehaviour
         popup.rectTransform.anchoredPosition = Vector2.down * 100f;
         GameManager.instance._save.helpViewed = true;
         visible = true;
-        group.interactable = (group.blocksRaycasts = true);
+        group.interactable = group.blocksRaycasts = true;
     }
 
     public void Close()
     {
         visible = false;
-        group.interactable = (group.blocksRaycasts = false);
+        group.interactable = group.blocksRaycasts = false;
         GameManager.instance.DailyPrize();
     }
 

@@ -27,7 +27,7 @@ public class ItemDisplay : UIPage
 	public void InitializeInventory()
 	{
 		inventorySlot = new List<InventorySlot>();
-		totalPages = Mathf.FloorToInt((float)GameManager.instance._save.inventoryItems.Count / 12f);
+		totalPages = Mathf.FloorToInt(GameManager.instance._save.inventoryItems.Count / 12f);
 		for (int i = 0; i <= totalPages; i++)
 		{
 			CreatePage(i);
@@ -38,13 +38,13 @@ public class ItemDisplay : UIPage
 
 	public void CreatePage(int i)
 	{
-		GameObject gameObject = Object.Instantiate(inventoryPagePrefab, inventoryTransform.content);
-		gameObject.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(UIController.instance.GetUIWidth(), gameObject.transform.GetComponent<RectTransform>().sizeDelta.y);
+		GameObject page = Object.Instantiate(inventoryPagePrefab, inventoryTransform.content);
+		page.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(UIController.instance.GetUIWidth(), page.transform.GetComponent<RectTransform>().sizeDelta.y);
 		for (int j = 0; j < 3; j++)
 		{
 			for (int k = 0; k < 4; k++)
 			{
-				inventorySlot.Add(Object.Instantiate(inventorySlotPrefab, gameObject.transform).GetComponent<InventorySlot>());
+				inventorySlot.Add(Object.Instantiate(inventorySlotPrefab, page.transform).GetComponent<InventorySlot>());
 				inventorySlot[inventorySlot.Count - 1].position = inventorySlot.Count - 1;
 			}
 		}

@@ -27,7 +27,7 @@ public class ItemsMenu : MonoBehaviour
 	public void Start()
 	{
 		slots = new List<InventorySlot>();
-		totalPages = Mathf.FloorToInt((float)GameManager.instance._save.inventoryItems.Count / 12f);
+		totalPages = Mathf.FloorToInt(GameManager.instance._save.inventoryItems.Count / 12f);
 		for (int i = 0; i <= totalPages; i++)
 		{
 			CreatePage(i);
@@ -37,12 +37,12 @@ public class ItemsMenu : MonoBehaviour
 
 	public void CreatePage(int i)
 	{
-		GameObject gameObject = Object.Instantiate(itemsPage, itemsScroll.content);
+		GameObject page = Object.Instantiate(itemsPage, itemsScroll.content);
 		for (int j = 0; j < 3; j++)
 		{
 			for (int k = 0; k < 4; k++)
 			{
-				slots.Add(Object.Instantiate(itemSlotPrefab, gameObject.transform).GetComponent<InventorySlot>());
+				slots.Add(Object.Instantiate(itemSlotPrefab, page.transform).GetComponent<InventorySlot>());
 				slots[slots.Count - 1].position = slots.Count - 1;
 			}
 		}

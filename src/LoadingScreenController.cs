@@ -45,9 +45,7 @@ public class LoadingScreenController : MonoBehaviour
 	{
 		background.GetComponent<RectTransform>().sizeDelta = new Vector2(background.GetComponent<RectTransform>().rect.height, 0f);
 		background.texture = bgTextures[Random.Range(0, bgTextures.Length)];
-		Image obj = fillSlide;
-		Color color = (background.color = bgColors[Random.Range(0, bgColors.Length)]);
-		obj.color = color;
+		fillSlide.color = background.color = bgColors[Random.Range(0, bgColors.Length)];
 	}
 
 	private void Update()

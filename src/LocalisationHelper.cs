@@ -37,7 +37,7 @@ public class LocalisationHelper : MonoBehaviour
 	private void Awake()
 	{
 		instance = this;
-		Object.DontDestroyOnLoad(this);
+		DontDestroyOnLoad(this);
 	}
 
 	private void Start()
@@ -53,17 +53,16 @@ public class LocalisationHelper : MonoBehaviour
 		}
 	}
 
-	[Button(null)]
+	[Button]
 	public void ConvertAllDialogue()
 	{
-		Dialogue[] array = Resources.FindObjectsOfTypeAll<Dialogue>();
-		foreach (Dialogue dialogue in array)
+		foreach (Dialogue dialogue in Resources.FindObjectsOfTypeAll<Dialogue>())
 		{
 			dialogue.Convert();
 		}
 	}
 
-	[Button(null)]
+	[Button]
 	public void SetIDs()
 	{
 		Dialogue[] array = Resources.FindObjectsOfTypeAll<Dialogue>();
@@ -73,7 +72,7 @@ public class LocalisationHelper : MonoBehaviour
 		}
 	}
 
-	[Button(null)]
+	[Button]
 	public void CreateGachas()
 	{
 		gachaManager.gachaItems = new GachaponManager.GachaList();
@@ -86,7 +85,7 @@ public class LocalisationHelper : MonoBehaviour
 		}
 	}
 
-	[Button(null)]
+	[Button]
 	public void ConvertSleepTimes()
 	{
 		sleepTimes = Resources.FindObjectsOfTypeAll<CubicleSleepTime>();
@@ -110,19 +109,19 @@ public class LocalisationHelper : MonoBehaviour
 		}
 	}
 
-	[Button(null)]
+	[Button]
 	public void SetAllActivitiesInactive()
 	{
 		gameManager.SetAllActivitiesActive(false);
 	}
 
-	[Button(null)]
+	[Button]
 	public void SetAllActivitiesActive()
 	{
 		gameManager.SetAllActivitiesActive(true);
 	}
 
-	[Button(null)]
+	[Button]
 	public void PullPrices()
 	{
 		for (int i = 0; i < fishing._fishes.Length; i++)
@@ -131,7 +130,7 @@ public class LocalisationHelper : MonoBehaviour
 		}
 	}
 
-	[Button(null)]
+	[Button]
 	public void PushPrices()
 	{
 		for (int i = 0; i < fishing._fishes.Length; i++)
@@ -140,13 +139,12 @@ public class LocalisationHelper : MonoBehaviour
 		}
 	}
 
-	[Button(null)]
+	[Button]
 	public void ExportAll()
 	{
 		JsonWrapper jsonWrapper = new JsonWrapper();
 		jsonWrapper.dialogue = new List<Dialogue.DialogueLine>();
-		Dialogue[] array = Resources.FindObjectsOfTypeAll<Dialogue>();
-		foreach (Dialogue dialogue in array)
+		foreach (Dialogue dialogue in Resources.FindObjectsOfTypeAll<Dialogue>())
 		{
 			for (int j = 0; j < dialogue._dialogues.Length; j++)
 			{

@@ -8,6 +8,6 @@ public class lerpUp : MonoBehaviour
 
 	private void Update()
 	{
-		base.gameObject.transform.position = new Vector3(base.transform.position.x, base.transform.position.y + 0.01f, base.transform.position.z);
+		transform.position = new Vector3(transform.position.x, transform.position.y + 0.01f, transform.position.z);
 	}
 }

@@ -5,7 +5,7 @@ namespace NaughtyAttributes
 {
     public class ButtonAttribute : Attribute
     {
-        public ButtonAttribute(string text)
+        public ButtonAttribute(string text = null)
         {
         }
     }
