@@ -33,13 +33,13 @@ public class FishMovement : MonoBehaviour
             {
                 // speed doubles as elapsed time; the lerp factor grows each step, and at 0.7 the
                 // fish is replaced by dust.
-                Vector2 pp = Vector2.Lerp(transform.position, new Vector2(pouch.transform.position.x, pouch.transform.position.y), (speed += Time.deltaTime) / 3f);
-                rigid.MovePosition(pp);
+                Vector2 towardsPouch = Vector2.Lerp(transform.position, new Vector2(pouch.transform.position.x, pouch.transform.position.y), (speed += Time.deltaTime) / 3f);
+                rigid.MovePosition(towardsPouch);
             }
             else
             {
-                Vector2 pp2 = Vector2.Lerp(transform.position, new Vector2(pouch2.transform.position.x, pouch2.transform.position.y), (speed += Time.deltaTime) / 3f);
-                rigid.MovePosition(pp2);
+                Vector2 towardsMenu = Vector2.Lerp(transform.position, new Vector2(pouch2.transform.position.x, pouch2.transform.position.y), (speed += Time.deltaTime) / 3f);
+                rigid.MovePosition(towardsMenu);
             }
         }
 

@@ -138,9 +138,9 @@ public class FishingScript : MonoBehaviour
             if (_fishes[i]._rarity == rarity)
             {
                 bool addFish  = false;
-                for (int timings = 0; timings < _fishes[i].timings.Length; timings++)
+                for (int j = 0; j < _fishes[i].timings.Length; j++)
                 {
-                    if (_fishes[i].timings[timings].Check())
+                    if (_fishes[i].timings[j].Check())
                     {
                         addFish = true;
                         break;

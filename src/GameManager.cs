@@ -1250,12 +1250,12 @@ public class GameManager : MonoBehaviour
             return;
         }
 
-        int _uMonth = (int)_save._GameStartTime.Date.ToOADate();
-        if ((int)CurrentTime.ToOADate() - _uMonth  > 1)
+        int lastCollectedDay = (int)_save._GameStartTime.Date.ToOADate();
+        if ((int)CurrentTime.ToOADate() - lastCollectedDay  > 1)
         {
             DailyPrizePopUp();
         }
-        else if ((int)CurrentTime.ToOADate() - _uMonth == 1)
+        else if ((int)CurrentTime.ToOADate() - lastCollectedDay == 1)
         {
             if (CurrentTime.TimeOfDay.Hours >= 8)
             {

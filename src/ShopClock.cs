@@ -24,10 +24,10 @@ public class ShopClock : MonoBehaviour
                     // Shows the next roll, four hours after the last one, on a 12-hour dial. A
                     // roll at 09:00 points to 13:00, which is 1/12 of the way round, or 30
                     // degrees.
-                    float hour = (float)shopSave.lastRolled.AddHours(4).TimeOfDay.TotalHours / 12 * 360;
+                    float degrees = (float)shopSave.lastRolled.AddHours(4).TimeOfDay.TotalHours / 12 * 360;
                     // A negative z angle turns the hand clockwise, and the same holds for the
                     // hands below.
-                    shopHand.transform.localRotation = Quaternion.Euler(0f, 0f, -hour);
+                    shopHand.transform.localRotation = Quaternion.Euler(0f, 0f, -degrees);
                 }
             }
         }
