@@ -66,14 +66,6 @@ public class GachaponManager : UIPage
 
         for (int i = 0; i < gachaItems.Length; i++)
         {
-            
-            // Nine slots per page in a 3x3 grid; these locals go unused here because SetupGacha
-            // computes the same.
-            int page = Mathf.FloorToInt(i / (3 * 3));
-            int xPos = i % 3;
-            // Example: i = 13 gives page 1, xPos 1, yPos 4 - 3 = 1.
-            int yPos = Mathf.FloorToInt(i / 3) - page * 3; //get the remainder
-
             SetupGacha(gachaItems[i], i);
         }
 
